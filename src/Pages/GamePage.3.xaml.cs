@@ -1,0 +1,6 @@
+namespace PerfectPitchPractice.Pages
+{
+    public partial class GamePage
+    {
+    }
+}
