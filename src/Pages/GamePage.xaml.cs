@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using PerfectPitchPractice.Logic;
 using PerfectPitchPractice.Model;
+using PerfectPitchPractice.Storage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -9,6 +10,58 @@ namespace PerfectPitchPractice.Pages
 {
     public partial class GamePage : ContentPage
     {
+        int level;
+        Button nextLevel;
+        Instrument instrument;
+        string instrumentStr;
+        // Note length in milliseconds.
+        int playbackSpeed;
+        Random random = new Random();
+        Note note = new Note();
+        int answer;
+        int lastNote;
+        int numberOfSameQuestions;
+        int numberOfRounds;
+        int roundNumber;
+        int score;
+        int numberCorrect;
+        int numberIncorrect;
+        DateTime dateTime;
+
+        public GamePage(int level, Button nextLevel)
+        {
+            InitializeComponent();
+
+            this.level = level;
+            this.nextLevel = nextLevel;
+            instrumentStr = LocalStorage.GetValue("selnerel_perfect_pitch_practice_instrument", "Piano");
+            instrument = NoteFunctions.StringToInstrument(instrumentStr);
+            // Stored in tenths of a second and cut to whole tenths, as SettingsPage shows it.
+            playbackSpeed = (int)LocalStorage.GetValueDouble("selnerel_perfect_pitch_practice_playback_speed", 15) * 100;
+
+            setupLevel();
+            roundNumber = 1;
+            RoundNumber.Text = roundNumber.ToString() + " of " + numberOfRounds.ToString();
+
+            StartButton.Clicked += StartButton_Clicked;
+            ReplayButton.Clicked += ReplayButton_Clicked;
+            CButton.Clicked += CButton_Clicked;
+            CsButton.Clicked += CsButton_Clicked;
+            DButton.Clicked += DButton_Clicked;
+            EbButton.Clicked += EbButton_Clicked;
+            EButton.Clicked += EButton_Clicked;
+            FButton.Clicked += FButton_Clicked;
+            FsButton.Clicked += FsButton_Clicked;
+            GButton.Clicked += GButton_Clicked;
+            AbButton.Clicked += AbButton_Clicked;
+            AButton.Clicked += AButton_Clicked;
+            BbButton.Clicked += BbButton_Clicked;
+            BButton.Clicked += BButton_Clicked;
+            ContinueButton.Clicked += (s, e) => Navigation.PopAsync();
+
+            WaitForAdToLoad();
+        }
+
         private void RandomlyChooseNextQuestion()
         {
             // The root is always C. Only its octave depends on the instrument, and every offset in
