@@ -38,7 +38,7 @@ namespace PerfectPitchPractice.Logic
             {
                 thePoints = 200 - (int)(totalDifference.TotalMilliseconds / 400.0);
             }
-            else if (totalDifference.TotalMilliseconds <= 2000 * 79 + 1000)
+            else if (totalDifference.TotalMilliseconds <= 99000)
             {
                 thePoints = 100 - (int)(totalDifference.TotalMilliseconds/1000.0);
             }
