@@ -84,7 +84,7 @@ namespace PerfectPitchPractice.Example
             Console.WriteLine();
             Console.Write("== " + page.Title + " ==");
             object lastRow = null;
-            foreach (Element element in Descendants(page).Where(e => e is Label || e is Button).Where(e => Shown((VisualElement)e)))
+            foreach (Element element in Descendants(page).Where(e => e is Label label ? !string.IsNullOrEmpty(label.Text) : e is Button).Where(e => Shown((VisualElement)e)))
             {
                 string text;
                 if (element is Label label)
@@ -96,6 +96,14 @@ namespace PerfectPitchPractice.Example
                     var button = (Button)element;
                     names.TryGetValue(button, out string name);
                     text = "[" + name + "] " + button.Text + (button.IsEnabled ? "" : " (disabled)");
+                    if (button.BackgroundColor == Color.Green || button.BackgroundColor == Color.Red)
+                    {
+                        text += button.BackgroundColor == Color.Green ? " (green)" : " (red)";
+                    }
+                    else if (button.BackgroundColor.Equals(app.Resources["AccentColor"]))
+                    {
+                        text += " (highlighted)";
+                    }
                 }
                 object row = element;
                 if (element.Parent is StackLayout stack && stack.Orientation == StackOrientation.Horizontal)

@@ -45,6 +45,8 @@ namespace PerfectPitchPractice.Tests
 
         protected string Text(string name) => CurrentPage.FindByName<Label>(name).Text;
 
-        protected bool Enabled(string name) => CurrentPage.FindByName<Button>(name).IsEnabled;
+        protected Button Button(string name) => CurrentPage.FindByName<Button>(name);
+
+        protected bool Enabled(string name) => Button(name).IsEnabled;
     }
 }

@@ -68,8 +68,8 @@ namespace PerfectPitchPractice.Tests
             Tap("Trumpet");
             Assert.Equal("Trumpet", LocalStorage.GetValue("selnerel_perfect_pitch_practice_instrument", "Piano"));
             Color chosen = Color.FromHex("#FF3F66");
-            Assert.Equal(chosen, CurrentPage.FindByName<Button>("Trumpet").BackgroundColor);
-            Assert.NotEqual(chosen, CurrentPage.FindByName<Button>("Piano").BackgroundColor);
+            Assert.Equal(chosen, Button("Trumpet").BackgroundColor);
+            Assert.NotEqual(chosen, Button("Piano").BackgroundColor);
         }
 
         [Fact]
