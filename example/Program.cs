@@ -61,11 +61,12 @@ namespace PerfectPitchPractice.Example
                 Console.WriteLine("There is no button " + name + " on this page.");
                 return;
             }
-            for (int waited = 0; waited < 100 && !(button.IsEnabled && Shown(button)); waited++)
+            bool Tappable() => button.IsEnabled && Shown(button);
+            for (int waited = 0; waited < 100 && !Tappable(); waited++)
             {
                 await Task.Delay(100);
             }
-            if (button.IsEnabled && Shown(button))
+            if (Tappable())
             {
                 button.SendClicked();
             }
@@ -96,9 +97,13 @@ namespace PerfectPitchPractice.Example
                     var button = (Button)element;
                     names.TryGetValue(button, out string name);
                     text = "[" + name + "] " + button.Text + (button.IsEnabled ? "" : " (disabled)");
-                    if (button.BackgroundColor == Color.Green || button.BackgroundColor == Color.Red)
+                    if (button.BackgroundColor == Color.Green)
                     {
-                        text += button.BackgroundColor == Color.Green ? " (green)" : " (red)";
+                        text += " (green)";
+                    }
+                    else if (button.BackgroundColor == Color.Red)
+                    {
+                        text += " (red)";
                     }
                     else if (button.BackgroundColor.Equals(app.Resources["AccentColor"]))
                     {

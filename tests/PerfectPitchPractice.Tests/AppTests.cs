@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using PerfectPitchPractice.Pages;
 using Xamarin.Forms;
 using Xunit;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using PerfectPitchPractice.Controls;
 using PerfectPitchPractice.Pages;
@@ -15,7 +16,7 @@ namespace PerfectPitchPractice.Tests
             Start();
             Assert.IsType<MainPage>(CurrentPage);
             Assert.Equal("Perfect Pitch", CurrentPage.Title);
-            var pages = new (string, System.Type)[]
+            var pages = new (string, Type)[]
             {
                 ("StartButton", typeof(LevelSelectPage)),
                 ("SelectInstrumentButton", typeof(SelectInstrumentPage)),
@@ -23,7 +24,7 @@ namespace PerfectPitchPractice.Tests
                 ("HighScoresButton", typeof(HighScoresPage)),
                 ("RelativePitchButton", typeof(RelativePitchInfoPage)),
             };
-            foreach ((string button, System.Type page) in pages)
+            foreach ((string button, Type page) in pages)
             {
                 Tap(button);
                 Assert.IsType(page, CurrentPage);
