@@ -719,7 +719,8 @@ namespace PerfectPitchPractice.Pages
 		/// <summary>
 		/// The note is stored first, so a load failure can replace it through
 		/// RandomlyChooseNextQuestion before the retry plays this.note. Each call creates its own
-		/// player and disposes it after playbackSpeed milliseconds.
+		/// player and disposes it after playbackSpeed milliseconds, or at once when its file fails
+		/// to load.
 		/// </summary>
 		private async void PlayNote(Note note, bool replay)
 		{
@@ -733,6 +734,7 @@ namespace PerfectPitchPractice.Pages
 			}
 			catch (Exception)
 			{
+				player.Dispose();
 				// a sound file could not be loaded, so pick another note instead
 				RandomlyChooseNextQuestion();
 				// The retry repeats until a file loads, and it is timed as a fresh note, not as a
