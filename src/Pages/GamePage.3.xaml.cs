@@ -1,6 +1,0 @@
-namespace PerfectPitchPractice.Pages
-{
-    public partial class GamePage
-    {
-    }
-}
