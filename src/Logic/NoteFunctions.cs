@@ -170,43 +170,43 @@ namespace PerfectPitchPractice.Logic
         public static int NoteToNumber(Note note)
         {
             // A keeps this starting value of 1.
-            int base1 = 1;
+            int number = 1;
             // assignments are in terms of x - 1
             if (note.NoteName == NoteName.Ab)
-                base1 = 0;
+                number = 0;
             else if (note.NoteName == NoteName.G)
-                base1 = -1;
+                number = -1;
             else if (note.NoteName == NoteName.Fs)
-                base1 = -2;
+                number = -2;
 
             else if (note.NoteName == NoteName.F)
-                base1 = -3;
+                number = -3;
 
             else if (note.NoteName == NoteName.E)
-                base1 = -4;
+                number = -4;
 
             else if (note.NoteName == NoteName.Eb)
-                base1 = -5;
+                number = -5;
 
             else if (note.NoteName == NoteName.D)
-                base1 = -6;
+                number = -6;
 
             else if (note.NoteName == NoteName.Cs)
-                base1 = -7;
+                number = -7;
 
             else if (note.NoteName == NoteName.C)
-                base1 = -8;
+                number = -8;
 
             else if (note.NoteName == NoteName.B) // more backwards
-                base1 = 3;
+                number = 3;
 
             else if (note.NoteName == NoteName.Bb)
-                base1 = 2;
+                number = 2;
 
             // One octave is 12 half steps.
-            base1 += note.Octave * 12;
+            number += note.Octave * 12;
 
-            return base1;
+            return number;
         }
 
         // help from: https://stackoverflow.com/questions/12463509/whats-the-remainder-after-dividing-10-by-3-and-16-by-4#:~:text=10%20div%203%20%3D%203%20with%20remainder,16div4%3D4%20with%20remainder%200mathematically%20it%27s%20shortened%3A10mod3%3D1%2016mod4%3D0.
@@ -310,7 +310,7 @@ namespace PerfectPitchPractice.Logic
             // Random.Next excludes its upper bound, so 1 is added to keep the highest note
             // reachable.
             Note randomNote = NoteFunctions.NumberToNote(random.Next(firstNum, secondNum + 1));
-            return (randomNote);
+            return randomNote;
         }
 
         /// <summary>

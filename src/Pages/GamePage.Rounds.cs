@@ -599,10 +599,10 @@ namespace PerfectPitchPractice.Pages
 			ReplayButton.IsEnabled = false; // instead of waiting for them to get the note right
 			if (answer == correctAnswer)
 			{
-				DateTime dateTime2 = DateTime.Now;
+				DateTime answerTime = DateTime.Now;
 				// Points depend on the time since the note first started. A replay does not reset
 				// that time, so faster answers score more.
-				int increment = Calculations.CalculatePoints(dateTime, dateTime2);
+				int increment = Calculations.CalculatePoints(noteStartTime, answerTime);
 				score += increment;
 				Score.Text = score.ToString();
 
@@ -747,7 +747,7 @@ namespace PerfectPitchPractice.Pages
 			// A replay keeps the original start time, so it does not restore points lost to delay.
 			if (!replay)
 			{
-				dateTime = DateTime.Now; // grab the time the note started playing so we can know how far into the round they answered the question.
+				noteStartTime = DateTime.Now; // grab the time the note started playing so we can know how far into the round they answered the question.
 				// higher score will then be generated as they answer the question sooner
 			}
 			await Task.Delay(playbackSpeed);

@@ -26,7 +26,7 @@ namespace PerfectPitchPractice.Pages
         int score;
         int numberCorrect;
         int numberIncorrect;
-        DateTime dateTime;
+        DateTime noteStartTime;
 
         public GamePage(int level, Button nextLevel)
         {
@@ -90,7 +90,7 @@ namespace PerfectPitchPractice.Pages
             // with C as 0 and B as 11.
             if (level == 1)
             {
-                int a;
+                int index;
                 // Rerolls until the drawn index has come up fewer than three times in a row, so
                 // one index plays at most twice running. numberOfSameQuestions counts the current
                 // run including this draw: a repeat of lastNote adds one, and any other index
@@ -103,12 +103,12 @@ namespace PerfectPitchPractice.Pages
                     // Level 1 draws index 0 or 1, because Random.Next excludes its upper bound.
                     // Those indexes map to offset 0 or 7. In general, level L draws from L + 1
                     // indexes.
-                    a = random.Next(0, 2);
+                    index = random.Next(0, 2);
                     // The run is tracked by index, not by pitch. The same index means different
                     // offsets at different levels: index 2 is 7 semitones at level 2 but 5 at
                     // level 4. After a level change, the count carries on from whatever index the
                     // old level last played.
-                    if (a == lastNote)
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -117,8 +117,8 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     // answer is set before ChangeInterval reads it, so the offset that is played
                     // and the value the reply is judged against are the same number in every
@@ -140,12 +140,12 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 2)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 2 draws indexes 0 to 2, which map to offsets 0, 4 and 7.
-                    a = random.Next(0, 3);
-                    if (a == lastNote)
+                    index = random.Next(0, 3);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -154,15 +154,15 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -179,12 +179,12 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 3)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 3 draws indexes 0 to 3, which map to offsets 0, 4, 7 and 11.
-                    a = random.Next(0, 4);
-                    if (a == lastNote)
+                    index = random.Next(0, 4);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -193,22 +193,22 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -225,13 +225,13 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 4)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 4 maps to offsets 0, 4, 5, 7 and 11. Inserting 5 shifts 7 from index 2
                     // to index 3.
-                    a = random.Next(0, 5);
-                    if (a == lastNote)
+                    index = random.Next(0, 5);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -240,29 +240,29 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -279,13 +279,13 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 5)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 5 maps to offsets 0, 2, 4, 5, 7 and 11. Inserting 2 shifts every later
                     // offset up one index.
-                    a = random.Next(0, 6);
-                    if (a == lastNote)
+                    index = random.Next(0, 6);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -294,36 +294,36 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -340,12 +340,12 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 6)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 6 maps to offsets 0, 2, 4, 5, 7, 9 and 11.
-                    a = random.Next(0, 7);
-                    if (a == lastNote)
+                    index = random.Next(0, 7);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -354,43 +354,43 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 5)
+                else if (index == 5)
                 {
                     answer = 9;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -407,12 +407,12 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 7)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 7 maps to offsets 0, 2, 4, 5, 7, 9, 10 and 11.
-                    a = random.Next(0, 8);
-                    if (a == lastNote)
+                    index = random.Next(0, 8);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -421,50 +421,50 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 5)
+                else if (index == 5)
                 {
                     answer = 9;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 6)
+                else if (index == 6)
                 {
                     answer = 10;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -481,13 +481,13 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 8)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 8 maps to offsets 0, 2, 4, 5, 6, 7, 9, 10 and 11. Inserting 6 moves 7
                     // to index 5.
-                    a = random.Next(0, 9);
-                    if (a == lastNote)
+                    index = random.Next(0, 9);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -496,57 +496,57 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 6;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 5)
+                else if (index == 5)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 6)
+                else if (index == 6)
                 {
                     answer = 9;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 7)
+                else if (index == 7)
                 {
                     answer = 10;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -563,12 +563,12 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 9)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 9 maps to offsets 0, 2, 3, 4, 5, 6, 7, 9, 10 and 11.
-                    a = random.Next(0, 10);
-                    if (a == lastNote)
+                    index = random.Next(0, 10);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -577,64 +577,64 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 3;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 5)
+                else if (index == 5)
                 {
                     answer = 6;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 6)
+                else if (index == 6)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 7)
+                else if (index == 7)
                 {
                     answer = 9;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 8)
+                else if (index == 8)
                 {
                     answer = 10;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -651,13 +651,13 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 10)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 10 uses every offset except 8. From index 8 on, the offset is one more
                     // than the index.
-                    a = random.Next(0, 11);
-                    if (a == lastNote)
+                    index = random.Next(0, 11);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -666,71 +666,71 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 1;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 3;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 5)
+                else if (index == 5)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 6)
+                else if (index == 6)
                 {
                     answer = 6;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 7)
+                else if (index == 7)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 8)
+                else if (index == 8)
                 {
                     answer = 9;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 9)
+                else if (index == 9)
                 {
                     answer = 10;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
@@ -747,13 +747,13 @@ namespace PerfectPitchPractice.Pages
             }
             else if (level == 11)
             {
-                int a;
+                int index;
                 do
                 {
                     // Level 11 uses all twelve offsets, and each index equals its offset, from 0
                     // to 11.
-                    a = random.Next(0, 12);
-                    if (a == lastNote)
+                    index = random.Next(0, 12);
+                    if (index == lastNote)
                     {
                         numberOfSameQuestions += 1;
                     }
@@ -762,78 +762,78 @@ namespace PerfectPitchPractice.Pages
                         numberOfSameQuestions = 1;
                     }
                 } while (numberOfSameQuestions >= 3);
-                lastNote = a;
-                if (a == 0)
+                lastNote = index;
+                if (index == 0)
                 {
                     answer = 0;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 1)
+                else if (index == 1)
                 {
                     answer = 1;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 2)
+                else if (index == 2)
                 {
                     answer = 2;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 3)
+                else if (index == 3)
                 {
                     answer = 3;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 4)
+                else if (index == 4)
                 {
                     answer = 4;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 5)
+                else if (index == 5)
                 {
                     answer = 5;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 6)
+                else if (index == 6)
                 {
                     answer = 6;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 7)
+                else if (index == 7)
                 {
                     answer = 7;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 8)
+                else if (index == 8)
                 {
                     answer = 8;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 9)
+                else if (index == 9)
                 {
                     answer = 9;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
                     note.NoteName = anotherNote.NoteName;
                     note.Octave = anotherNote.Octave;
                 }
-                else if (a == 10)
+                else if (index == 10)
                 {
                     answer = 10;
                     Note anotherNote = NoteFunctions.ChangeInterval(NoteFunctions.DeepCopyNote(root), answer);
