@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Plugin.SimpleAudioPlayer;
 
 namespace PerfectPitchPractice.Pages {
     
@@ -10,15 +11,14 @@ namespace PerfectPitchPractice.Pages {
         double speed;
         
         public SettingsPage() {
-            this.InitializeComponent();
+            InitializeComponent();
 
             Slider slider = (Slider)ButtonSlider.FindByName("SpeedSlider");
             slider.Value = Storage.LocalStorage.GetValueDouble("selnerel_perfect_pitch_practice_playback_speed", 15);
 
             // The int cast drops any fraction of the slider value, so 15.7 shows as 1.5. The
             // default of 15 stands for 1.5 seconds.
-            double s = (int)slider.Value / 10.0;
-            PlaybackSpeed.Text = s.ToString();
+            PlaybackSpeed.Text = ((int)slider.Value / 10.0).ToString();
 
             // The exact text "1" (slider value 10) is the only case that takes the singular label.
             if (PlaybackSpeed.Text == "1")
@@ -26,9 +26,9 @@ namespace PerfectPitchPractice.Pages {
             else
                 Seconds.Text = "Seconds";
 
-            slider.ValueChanged += new EventHandler<ValueChangedEventArgs>(this.SpeedSlider_ValueChanged);
-            SaveSpeed.Clicked += new EventHandler(SaveSpeed_Clicked);
-            TestButton.Clicked += new EventHandler(TestButton_Clicked);
+            slider.ValueChanged += SpeedSlider_ValueChanged;
+            SaveSpeed.Clicked += SaveSpeed_Clicked;
+            TestButton.Clicked += TestButton_Clicked;
         }
 
         async void TestButton_Clicked(object sender, EventArgs e) {
@@ -36,12 +36,12 @@ namespace PerfectPitchPractice.Pages {
             // plays.
             TestButton.IsEnabled = false;
 
-            PerfectPitchPractice.Model.Note note = new Model.Note();
+            Model.Note note = new Model.Note();
 
-            Plugin.SimpleAudioPlayer.ISimpleAudioPlayer player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.CreateSimpleAudioPlayer();
+            ISimpleAudioPlayer player = CrossSimpleAudioPlayer.CreateSimpleAudioPlayer();
 
             string value = Storage.LocalStorage.GetValue("selnerel_perfect_pitch_practice_instrument", "Piano");
-            Model.Instrument instrument = PerfectPitchPractice.Logic.NoteFunctions.StringToInstrument(value);
+            Model.Instrument instrument = Logic.NoteFunctions.StringToInstrument(value);
             if(instrument == Model.Instrument.Piano) {
                 note.NoteName = Model.NoteName.C;
                 note.Octave = 4;
