@@ -37,36 +37,36 @@ namespace PerfectPitchPractice.Pages
 
             // A missing choice falls back to "Piano". The stored string must match the names the
             // selection handlers write, because it is converted back to an Instrument here.
-            Model.Instrument tempInst = Logic.NoteFunctions.StringToInstrument(LocalStorage.GetValue("selnerel_perfect_pitch_practice_instrument", "Piano"));
+            Model.Instrument savedInstrument = Logic.NoteFunctions.StringToInstrument(LocalStorage.GetValue("selnerel_perfect_pitch_practice_instrument", "Piano"));
 
 
             // Only the saved choice is highlighted; the others keep the colour from the XAML style
             // until a selection handler sets them all to the unselected colour.
-            switch (tempInst)
+            switch (savedInstrument)
             {
                 case Model.Instrument.Piano:
-                    Piano.BackgroundColor = Color.FromHex("#FF3F66");
+                    Piano.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
                     break;
 
                 case Model.Instrument.Organ:
-                    Organ.BackgroundColor = Color.FromHex("#FF3F66");
+                    Organ.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
 
                     break;
 
                 case Model.Instrument.Clarinet:
-                    Clarinet.BackgroundColor = Color.FromHex("#FF3F66");
+                    Clarinet.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
                     break;
 
                 case Model.Instrument.Trumpet:
-                    Trumpet.BackgroundColor = Color.FromHex("#FF3F66");
+                    Trumpet.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
                     break;
 
                 case Model.Instrument.Euphonium:
-                    Euphonium.BackgroundColor = Color.FromHex("#FF3F66");
+                    Euphonium.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
                     break;
 
                 case Model.Instrument.Harmonica:
-                    Harmonica.BackgroundColor = Color.FromHex("#FF3F66");
+                    Harmonica.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
                     break;
             }
 
@@ -349,12 +349,12 @@ namespace PerfectPitchPractice.Pages
         /// </summary>
         private void UnselectAllButtons()
         {
-            Piano.BackgroundColor = Color.FromHex("#6E92DA");
-            Trumpet.BackgroundColor = Color.FromHex("#6E92DA");
-            Clarinet.BackgroundColor = Color.FromHex("#6E92DA");
-            Euphonium.BackgroundColor = Color.FromHex("#6E92DA");
-            Organ.BackgroundColor = Color.FromHex("#6E92DA");
-            Harmonica.BackgroundColor = Color.FromHex("#6E92DA");
+            Piano.BackgroundColor = (Color)Application.Current.Resources["ButtonColor"];
+            Trumpet.BackgroundColor = (Color)Application.Current.Resources["ButtonColor"];
+            Clarinet.BackgroundColor = (Color)Application.Current.Resources["ButtonColor"];
+            Euphonium.BackgroundColor = (Color)Application.Current.Resources["ButtonColor"];
+            Organ.BackgroundColor = (Color)Application.Current.Resources["ButtonColor"];
+            Harmonica.BackgroundColor = (Color)Application.Current.Resources["ButtonColor"];
         }
 
         async void Organ_Clicked(object sender, EventArgs e)
@@ -364,7 +364,7 @@ namespace PerfectPitchPractice.Pages
             LocalStorage.SetValue("selnerel_perfect_pitch_practice_instrument", "Organ");
 
             UnselectAllButtons();
-            Organ.BackgroundColor = Color.FromHex("#FF3F66");
+            Organ.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
         }
 
 
@@ -373,7 +373,7 @@ namespace PerfectPitchPractice.Pages
             LocalStorage.SetValue("selnerel_perfect_pitch_practice_instrument", "Harmonica");
             UnselectAllButtons();
 
-            Harmonica.BackgroundColor = Color.FromHex("#FF3F66");
+            Harmonica.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
         }
 
 
@@ -382,7 +382,7 @@ namespace PerfectPitchPractice.Pages
         {
             LocalStorage.SetValue("selnerel_perfect_pitch_practice_instrument", "Euphonium");
             UnselectAllButtons();
-            Euphonium.BackgroundColor = Color.FromHex("#FF3F66");
+            Euphonium.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
         }
 
 
@@ -390,21 +390,21 @@ namespace PerfectPitchPractice.Pages
         {
             LocalStorage.SetValue("selnerel_perfect_pitch_practice_instrument", "Trumpet");
             UnselectAllButtons();
-            Trumpet.BackgroundColor = Color.FromHex("#FF3F66");
+            Trumpet.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
         }
 
         async void Clarinet_Clicked(object sender, EventArgs e)
         {
             LocalStorage.SetValue("selnerel_perfect_pitch_practice_instrument", "Clarinet");
             UnselectAllButtons();
-            Clarinet.BackgroundColor = Color.FromHex("#FF3F66");
+            Clarinet.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
         }
 
         async void Piano_Clicked(object sender, EventArgs e)
         {
             LocalStorage.SetValue("selnerel_perfect_pitch_practice_instrument", "Piano");
             UnselectAllButtons();
-            Piano.BackgroundColor = Color.FromHex("#FF3F66");
+            Piano.BackgroundColor = (Color)Application.Current.Resources["AccentColor"];
         }
     }
 }
